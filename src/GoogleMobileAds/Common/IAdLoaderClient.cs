@@ -1,0 +1,18 @@
+using System;
+
+using GoogleMobileAds.Api;
+
+namespace GoogleMobileAds.Common
+{
+    public interface IAdLoaderClient
+    {
+        event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        event EventHandler<CustomNativeEventArgs> OnCustomNativeTemplateAdLoaded;
+
+        /// <summary>
+        /// LoadAd returns nothing; the outcome arrives only through these two events.
+        /// </summary>
+        void LoadAd(AdRequest request);
+    }
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// Cardinal members hold angles in degrees from Right; diagonals use small codes instead.
+/// </summary>
+public enum Swipe
+{
+	None,
+	Up = 90,
+	Down = 270,
+	Left = 180,
+	Right = 0,
+	UpLeft = 1,
+	UpRight = 2,
+	DownLeft = 3,
+	DownRight = 4
+}
