@@ -457,8 +457,8 @@ public class Arrow : MonoBehaviour {
 			line_right.color = color;
 			Camera.main.backgroundColor = color_Black;
 
-			GameManager.instance.CurrentColorBg = color;
-			GameManager.instance.CurrentColor = color_Black;
+			GameManager.instance.CurrentColorBg = color_Black;
+			GameManager.instance.CurrentColor = color;
 		} else {
 			reverse = true;
 
@@ -471,8 +471,8 @@ public class Arrow : MonoBehaviour {
 			line_right.color = color_Black;
 			Camera.main.backgroundColor = color;
 
-			GameManager.instance.CurrentColorBg = color_Black;
-			GameManager.instance.CurrentColor = color;
+			GameManager.instance.CurrentColorBg = color;
+			GameManager.instance.CurrentColor = color_Black;
 		}
 
 	}
@@ -525,9 +525,6 @@ public class Arrow : MonoBehaviour {
 				txtBonus.DOColor (color, 0.2f);
 				Camera.main.DOColor (color_Black, 0.2f);
 
-				// The anim path stores the background and foreground colours the opposite way
-				// round from SetNewColors, so GameManager's CurrentColor and CurrentColorBg mean
-				// different things depending on which method ran last.
 				GameManager.instance.CurrentColorBg = color_Black;
 				GameManager.instance.CurrentColor = color;
 			} else {
