@@ -22,10 +22,9 @@ public static class Player
 		}
 	}
 
-	// A fresh engine at the given scene; online is read by the ad request of the first frame.
+	// Loads the first scene; online is read by the ad request of the first frame.
 	public static void Start(string scene, bool online)
 	{
-		Host.Reset();
 		Action[] scenes = { SplashScene, GameScene, GameOverScene, GameOverSceneNoAd, HowToScene, ScoreScene, BasicsScene, SequencesScene };
 		foreach (var build in scenes) {
 			Host.Register(build.Method.Name, build);
@@ -98,7 +97,7 @@ public static class Player
 		}
 	}
 
-	static string Show(Vector3 v) => $"({v.x:0.##}, {v.y:0.##}, {v.z:0.##})";
+	static string Show(Vector3 v) => $"({v.x:0.##;-0.##;0}, {v.y:0.##;-0.##;0}, {v.z:0.##;-0.##;0})";
 
 	static string Hex(Color color)
 	{

@@ -11,6 +11,8 @@ public class GameTests
 {
 	static readonly string[] Ways = { "right", "up", "left", "down" };
 
+	public GameTests() { Host.Reset(); }
+
 	// "way" swipes the way the arrow asks for at that moment, "wrong" the opposite way.
 	static void Run(params string[] commands)
 	{
@@ -47,17 +49,19 @@ public class GameTests
 	}
 
 	[Fact]
-	public void SoundIconMutesStoresAndSwapsIcons()
+	public void StoredMuteIsReadAtStartAndTheSoundIconTogglesIt()
 	{
+		PlayerPrefs.SetInt("mute", 1);
 		Player.Start("SplashScene", false);
-		Run("tap sound-on-icon");
 		Assert.True(SoundManager.instance.efxSource.mute);
-		Assert.Equal(1, PlayerPrefs.GetInt("mute", 0));
 		Assert.Null(Find("sound-on-icon"));
 		Run("tap sound-off-icon");
 		Assert.False(SoundManager.instance.efxSource.mute);
 		Assert.Equal(0, PlayerPrefs.GetInt("mute", 1));
 		Assert.Null(Find("sound-off-icon"));
+		Run("tap sound-on-icon");
+		Assert.True(SoundManager.instance.efxSource.mute);
+		Assert.Equal(1, PlayerPrefs.GetInt("mute", 0));
 	}
 
 	[Fact]
@@ -74,9 +78,9 @@ public class GameTests
 	[Fact]
 	public void ScoreIconShowsStoredScoresOfflineAndTheLeaderboardOnline()
 	{
-		Player.Start("SplashScene", false);
 		PlayerPrefs.SetInt("TopScore", 7);
 		PlayerPrefs.SetInt("LastScore", 4);
+		Player.Start("SplashScene", false);
 		Run("tap score-icon");
 		Assert.Equal("ScoreScene", Host.Scene);
 		Assert.Equal("7", TextOf("top-score"));
@@ -88,7 +92,7 @@ public class GameTests
 		Run("tap score-icon");
 		Console.SetOut(console);
 		Assert.Equal("SplashScene", Host.Scene);
-		// The splash screen's GameManager posted the stored top score when it loaded again.
+		// GameManager posted the stored top score at start.
 		Assert.Contains("(leaderboard YOUR_LEADERBOARD_ID: best 7)", output.ToString());
 	}
 

@@ -9,7 +9,7 @@ namespace GooglePlayGames
 	{
 		public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
 
-		public static PlayGamesPlatform Activate() => Instance;
+		public static void Activate() { }
 
 		public void ShowLeaderboardUI(string leaderboardId) =>
 			Console.WriteLine($"(leaderboard {leaderboardId}: best {(Social.scores.TryGetValue(leaderboardId, out long best) ? best.ToString() : "none")})");
