@@ -101,7 +101,7 @@ public class Arrow : MonoBehaviour {
 		}
 
 		//Initialize timer
-		currCountdownValue = 2f;
+		currCountdownValue = timerAmount;
 
 		//reset gamestate
 		GameManager.instance.GameState = string.Empty;
@@ -150,11 +150,14 @@ public class Arrow : MonoBehaviour {
 			// 1 x2 swipe. Smaller values mean faster swipes and bigger rewards.
 			float tempTimer = timerAmount - currCountdownValue;
 
+			// The arrow's z rotation rounded to the nearest of 0, 90, 180 or 270, so an angle just
+			// off one, or a turn that is nearly done, reads as the way the arrow points.
+			int angle = Mathf.RoundToInt (transform.eulerAngles.z / 90f) % 4 * 90;
+
 			if (!reverse) {
-				// Swipe values are compared against the arrow's z rotation as whole degrees, so
-				// this relies on Swipe's integer values being 0, 90, 180 or 270 and on the
-				// rotation having settled near one of those angles.
-				if ((int) direction == (int) transform.eulerAngles.z) {
+				// Swipe values are compared against that angle, so this relies on Swipe's integer
+				// values being 0, 90, 180 or 270.
+				if ((int) direction == angle) {
 					
 					switch (GameManager.instance.Stage) {
 					case 1:
@@ -238,11 +241,11 @@ public class Arrow : MonoBehaviour {
 					}
 					txtScore.text = score.ToString();
 				}
-			} else if ((int) transform.eulerAngles.z < 180){
+			} else if (angle < 180){
 				
 				// When reversed the player must swipe opposite to the arrow. For angles under 180
 				// the opposite is found by adding 180, so 90 expects 270.
-				if ((int) direction == (int) transform.eulerAngles.z + 180) {
+				if ((int) direction == angle + 180) {
 				
 					switch (GameManager.instance.Stage) {
 					case 1:
@@ -334,7 +337,7 @@ public class Arrow : MonoBehaviour {
 
 				// For angles of 180 or more the opposite is found by subtracting 180, so 270
 				// expects 90, keeping the expected value inside 0 to 359.
-				if ((int) direction == (int) transform.eulerAngles.z - 180) {
+				if ((int) direction == angle - 180) {
 				
 					switch (GameManager.instance.Stage) {
 					case 1:
@@ -600,7 +603,11 @@ public class Arrow : MonoBehaviour {
 			}
 
 			// The blink runs while the arrow rotates, and StopBlink ends it from the tween's
-			// OnComplete. The handle is kept so that exact coroutine can be stopped.
+			// OnComplete. The handle is kept so that exact coroutine can be stopped, and a blink still
+			// running from the previous turn is stopped before the handle is replaced.
+			if (last_coroutine != null) {
+				StopCoroutine (last_coroutine);
+			}
 			last_coroutine = StartCoroutine (BlinkText ());
 			obj_Arrow.transform.DORotate (Vector3.forward * angles [index_rotation], 0.37f, RotateMode.Fast).SetEase (Ease.OutBack).OnComplete (() => StopBlink ());
 
@@ -698,14 +705,15 @@ public class Arrow : MonoBehaviour {
 		}
 
 		// A results scene with an ad loads only on every fourth game over, and only when loading
-		// hasn't failed. Every other game over increments the counter and shows the ad-free scene.
-		if (GameManager.instance.IsFailedToLoad || GameManager.instance.RewardedVideoCounter != 3) {
+		// hasn't failed. Every other game over increments the counter and shows the ad-free scene;
+		// after a failed load the counter may pass 3, and the next game over with a loaded ad shows it.
+		if (GameManager.instance.IsFailedToLoad || GameManager.instance.RewardedVideoCounter < 3) {
 
 			GameManager.instance.RewardedVideoCounter++;
 
 			SceneManager.LoadScene ("GameOverSceneNoAd");
 
-		} else if(!GameManager.instance.IsFailedToLoad && GameManager.instance.RewardedVideoCounter == 3){
+		} else if(!GameManager.instance.IsFailedToLoad && GameManager.instance.RewardedVideoCounter >= 3){
 
 			GameManager.instance.RewardedVideoCounter = 0;
 

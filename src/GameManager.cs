@@ -51,7 +51,8 @@ public class GameManager : MonoBehaviour
   }
 
   /// <summary>
-  /// Set when an ad load fails. Nothing in this class sets it back to false.
+  /// Set when an ad load fails, which requests the video again after 30 seconds, and cleared when
+  /// one loads.
   /// </summary>
   bool isFailedToLoad = false;
 
@@ -135,11 +136,13 @@ public class GameManager : MonoBehaviour
 
   public void HandleRewardBasedVideoLoaded(object sender, System.EventArgs args)
   {
+    isFailedToLoad = false;
   }
 
   public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
   {
     isFailedToLoad = true;
+    Invoke("RequestRewardBasedVideo", 30f);
   }
 
   public void HandleRewardBasedVideoOpened(object sender, System.EventArgs args)

@@ -1,9 +1,10 @@
 /// <summary>
-/// Cardinal members hold angles in degrees from Right; diagonals use small codes instead.
+/// Cardinal members hold angles in degrees from Right; diagonals use small codes instead,
+/// and None is -1 so that it differs from Right.
 /// </summary>
 public enum Swipe
 {
-	None,
+	None = -1,
 	Up = 90,
 	Down = 270,
 	Left = 180,

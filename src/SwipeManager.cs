@@ -34,7 +34,7 @@ public class SwipeManager : MonoBehaviour {
 
 			Vector2 swipe = touch.position - startPosition;
 
-			// No event for a tap: Swipe.None is 0, which Arrow would read as Right.
+			// No event for a tap.
 			if (swipe.magnitude < minSwipeLength) {
 				return;
 			}

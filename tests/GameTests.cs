@@ -33,7 +33,7 @@ public class GameTests
 		(bool) typeof(Arrow).GetField("reverse", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find("arrow").GetComponent<Arrow>());
 
 	// The swipe that the arrow asks for, or that way turned by quarters.
-	static string Way(int quarters = 0) => "swipe " + Ways[((int) Find("arrow").transform.eulerAngles.z / 90 + (Reversed() ? 2 : 0) + quarters) % 4];
+	static string Way(int quarters = 0) => "swipe " + Ways[(Mathf.RoundToInt(Find("arrow").transform.eulerAngles.z / 90) + (Reversed() ? 2 : 0) + quarters) % 4];
 
 	[Fact]
 	public void TapOffTheIconsStartsTheGameAndBackReturnsThenQuits()
@@ -108,6 +108,9 @@ public class GameTests
 		Run("wait 1.1", "way", "wait 0.4");
 		Assert.Equal("6", TextOf("score"));
 		Assert.Equal("BEST SCORE: 0", TextOf("best-score"));
+		// A swipe while the arrow still turns reads the way it turns to.
+		Run("way", "wait 0.1", "way");
+		Assert.Equal("GameScene", Host.Scene);
 	}
 
 	[Fact]
@@ -202,6 +205,9 @@ public class GameTests
 			Assert.Equal("GameOverSceneNoAd", Host.Scene);
 			Run("tap restart-icon");
 		}
+		// The video is requested again until it loads, and the next game over offers it.
+		Run("wrong", "online", "wait 30", "tap restart-icon", "wrong");
+		Assert.Equal("GameOverScene", Host.Scene);
 	}
 
 	static void AssertAt(float x, float y, float z, Vector3 actual)

@@ -118,6 +118,15 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(Coroutine routine) => coroutines.Remove(routine);
+
+		// Calls a method by name, as a message, once the delay is over.
+		public void Invoke(string methodName, float time) => StartCoroutine(Later(methodName, time));
+
+		IEnumerator Later(string methodName, float time)
+		{
+			yield return new WaitForSeconds(time);
+			Send(methodName);
+		}
 	}
 
 	public class Coroutine
@@ -256,6 +265,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static float PingPong(float t, float length) => length - Math.Abs(t % (2 * length) - length);
+		public static int RoundToInt(float f) => (int) Math.Round(f);
 	}
 
 	public static class Random
