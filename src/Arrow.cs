@@ -120,16 +120,16 @@ public class Arrow : MonoBehaviour {
 		SwipeManager.OnSwipeDetected -= OnSwipeDetected;
 	}
 
-	private void ShowBonus(string SetBonus) {
+	private void ShowBonus(string bonus) {
 
 		Sequence mySeq = DOTween.Sequence ();
 
-		txtBonus.text = SetBonus;
+		txtBonus.text = bonus;
 
 		// The text rises, then snaps back to its resting height. A fade-in runs alongside it, and
 		// its completion fades the text out again.
 		mySeq.Append(objTxtBonus.transform.DOMoveY(518 + 30f, 0.4f).OnComplete(() => GoBack()));
-		mySeq.Insert (0, txtBonus.DOFade (1, 0.2f).OnComplete(()=>FadeIn()));
+		mySeq.Insert (0, txtBonus.DOFade (1, 0.2f).OnComplete(()=>FadeOut()));
 
 		particle.Play();
 
@@ -139,7 +139,7 @@ public class Arrow : MonoBehaviour {
 		objTxtBonus.transform.DOMoveY (395f, 0);
 	}
 
-	private void FadeIn () {
+	private void FadeOut () {
 		txtBonus.DOFade (0, 0.2f);
 	}
 		
