@@ -104,7 +104,7 @@ public class GameManager : MonoBehaviour
     }
 
     // Re-posts the stored top score (0 if none) on every start. The result is ignored.
-    Social.ReportScore(PlayerPrefs.GetInt("TopScore", 0), "YOUR_LEADERBOARD_ID", success => { });
+    Social.ReportScore(PlayerPrefs.GetInt("TopScore", 0), GPGSIds.leaderboard_score, success => { });
   }
 
   // Use this for initialization

@@ -63,7 +63,7 @@ public class GameOverScript : MonoBehaviour
     SoundManager.instance.PlaySingle(SoundManager.instance.efxMenu);
 
     // Posts this run's score whether or not it beats the top score. The result is ignored.
-    Social.ReportScore(GameManager.instance.CurrentScore, "YOUR_LEADERBOARD_ID", success => { });
+    Social.ReportScore(GameManager.instance.CurrentScore, GPGSIds.leaderboard_score, success => { });
 
   }
 

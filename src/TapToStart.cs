@@ -62,7 +62,7 @@ public class TapToStart : MonoBehaviour
 					}else{
 						Social.localUser.Authenticate ((bool success) => {
 							if (success) {
-								GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI ("YOUR_LEADERBOARD_ID");
+								GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI (GPGSIds.leaderboard_score);
 							} else {
 								SceneManager.LoadScene("ScoreScene");
 							}
